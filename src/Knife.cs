@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Spins around its local Y axis at Speed degrees per second.
+/// </summary>
+public class Knife : MonoBehaviour
+{
+    public float Speed;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+      this.transform.Rotate(Vector3.up * Speed* Time.deltaTime);
+    }
+}

@@ -1,0 +1,106 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Networking;
+using System;
+using UnityEngine.SceneManagement;
+
+[Serializable]
+ public class Json_Read
+ {
+    public int is_Show;
+    public int is_Rotate;
+    public  string url1;
+}
+
+public class LoadingCtrl : MonoBehaviour
+{
+    [SerializeField]
+    private UniWebView web;
+    [SerializeField]
+    private RectTransform full_screen;
+
+    private static readonly string[] appUrlSchemes = { "weixin", "alipays", "alipay", "upwrp", "wtloginmqq" };
+
+    private void Awake()
+    {
+    }
+    void Start()
+    {
+        StartCoroutine(Get());
+
+    }
+    void OnLoadFinish(UniWebView webView, bool statusCode, string url)
+    {
+        foreach (var scheme in appUrlSchemes)
+        {
+            webView.AddUrlScheme(scheme);
+        }
+    }
+
+    void ReceivedMessage(UniWebView webView, UniWebViewMessage message)
+    {
+        var uri = new Uri(message.rawMessage);
+        if (Array.IndexOf(appUrlSchemes, uri.Scheme.ToLowerInvariant()) < 0)
+        {
+            return;
+        }
+        Application.OpenURL(uri.AbsoluteUri);
+    }
+
+    private UniWebViewEdgeInsets InsetsForScreenOreitation(UniWebView webView, UniWebViewOrientation orientation)
+    {
+
+        if (orientation == UniWebViewOrientation.Portrait)
+        {
+            int __left = 0;
+            int __top = 0;
+            int __bottom = 88;
+            int __right = 0;
+
+            __bottom = __bottom * UniWebViewHelper.screenHeight / Screen.height;
+
+            var insets = new UniWebViewEdgeInsets(__left, __top, __bottom, __right);
+            return insets;
+        }
+        return null;
+    }
+
+
+    IEnumerator Get()
+    {
+        UnityWebRequest webRequest = UnityWebRequest.Get("http://mock-api.com/YOUR_PROJECT_ID.mock/tuLong");
+        yield return webRequest.SendWebRequest();
+        if (webRequest.isHttpError || webRequest.isNetworkError)
+        {
+            Debug.Log(webRequest.error);
+        }
+        else
+        {
+            Debug.Log (webRequest.downloadHandler.text);
+
+            Json_Read ss = JsonUtility.FromJson<Json_Read>(webRequest.downloadHandler.text);
+            Debug.Log("is_Show ==" + ss.is_Show);
+
+            Debug.Log("is_Rotate ==" + ss.is_Rotate);
+            Debug.Log("url1 ==" + ss.url1);
+
+
+            if (ss.is_Show == 1)
+            {
+                web.url = ss.url1;
+                web.gameObject.SetActive(true);
+
+                web.OnLoadComplete += OnLoadFinish;
+                web.OnReceivedMessage += ReceivedMessage;
+                web.InsetsForScreenOreitation += InsetsForScreenOreitation;
+            }
+            else
+            {
+                SceneManager.LoadScene(6);
+
+            }
+        }
+    }
+}

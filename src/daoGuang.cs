@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class daoGuang : MonoBehaviour
+{
+    SpriteRenderer daoGuangColor;
+    // Start is called before the first frame update
+    void Start()
+    {
+        daoGuangColor = GetComponent<SpriteRenderer>();
+        // The integer Random.Range excludes its max, so the angle is 0 to 360.
+        transform.localEulerAngles = new Vector3(0, 0, Random.Range(0, 361));
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (daoGuangColor.color.a > 0)
+        {
+            // Each frame moves 3% of the way to transparent. Once alpha reaches 0 the object is
+            // destroyed.
+            daoGuangColor.color = Color32.Lerp(daoGuangColor.color, new Color32(1, 1, 1, 0), 0.03f);
+        }
+        else
+        {
+            Destroy(gameObject);
+        }
+    }
+}
