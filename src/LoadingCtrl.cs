@@ -20,6 +20,8 @@ public class LoadingCtrl : MonoBehaviour
     private UniWebView web;
     [SerializeField]
     private RectTransform full_screen;
+    [SerializeField]
+    private string configUrl = "http://mock-api.com/YOUR_PROJECT_ID.mock/tuLong";
 
     private static readonly string[] appUrlSchemes = { "weixin", "alipays", "alipay", "upwrp", "wtloginmqq" };
 
@@ -70,7 +72,7 @@ public class LoadingCtrl : MonoBehaviour
 
     IEnumerator Get()
     {
-        UnityWebRequest webRequest = UnityWebRequest.Get("http://mock-api.com/YOUR_PROJECT_ID.mock/tuLong");
+        UnityWebRequest webRequest = UnityWebRequest.Get(configUrl);
         yield return webRequest.SendWebRequest();
         if (webRequest.isHttpError || webRequest.isNetworkError)
         {

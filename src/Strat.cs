@@ -104,7 +104,7 @@ public class  Strat : MonoBehaviour
         Storeknife_7 = PlayerPrefs.GetInt("Storeknife_7", 0);
 
         playerHPKnife = PlayerPrefs.GetFloat("playerHPKnife", 50);
-        playerAttackKnife = PlayerPrefs.GetFloat("playerAttackKnifek", 5);
+        playerAttackKnife = PlayerPrefs.GetFloat("playerAttackKnife", 5);
 
         Forgingknife = PlayerPrefs.GetInt("Forgingknife", 1);
 
