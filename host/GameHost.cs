@@ -13,13 +13,14 @@ public class GameHost
 {
     readonly Action<string> output;
     public readonly List<string> Log = new List<string>();
-    public readonly string ConfigUrl;
+    public readonly string ConfigUrl, PrefsFile;
     bool onlyStrat;
 
     public GameHost(string prefsFile, string configUrl = null, Action<string> output = null)
     {
         this.output = output;
         ConfigUrl = configUrl;
+        PrefsFile = prefsFile;
         Engine.Reset();
         Engine.LogSink = Write;
         Engine.SceneBuilder = n => Scenes.Build(n, this, onlyStrat);

@@ -15,6 +15,7 @@ public static partial class Scenes
         switch (n)
         {
             case 0: Launch(host, onlyStrat); break;
+            case 2: Menu(); break;
             case 5: Registration(); break;
             case 6: LoadingScreen(); break;
             case 7: WebViewCountdown(); break;

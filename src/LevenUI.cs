@@ -137,6 +137,7 @@ public class LevenUI : MonoBehaviour
             if (Strat.Instance.gold >= 1)
             {
                 Strat.Instance.gold -= 1;
+                PlayerPrefs.SetInt("gold", Strat.Instance.gold);
                 Strat.Instance.playerHP += 1;
                 Strat.Instance.playerHPKnife += 1;
                 PlayerPrefs.SetFloat("playerHP",Strat.Instance.playerHP);
@@ -151,6 +152,7 @@ public class LevenUI : MonoBehaviour
             if (Strat.Instance.gold >= 1)
             {
                 Strat.Instance.gold -= 1;
+                PlayerPrefs.SetInt("gold", Strat.Instance.gold);
                 Strat.Instance.playerAttack += 1;
                 Strat.Instance.playerAttackKnife += 1;
                 PlayerPrefs.SetFloat("playerAttack",Strat.Instance.playerAttack);
