@@ -25,6 +25,17 @@ static class Play
         return host;
     }
 
+    /// <summary>Lets frames run until the condition holds (at most the given seconds of game time).</summary>
+    public static bool Until(this GameHost host, Func<bool> condition, float seconds = 10)
+    {
+        for (int frame = 0; frame < seconds * 60; frame++)
+        {
+            if (condition()) return true;
+            host.Wait(Time.FrameSeconds);
+        }
+        return condition();
+    }
+
     public static bool Logged(this GameHost host, string line) { return host.Log.Any(l => l.Contains(line)); }
 
     public static string Shown(this GameHost host, string name)
