@@ -16,6 +16,7 @@ public static partial class Scenes
         {
             case 0: Launch(host, onlyStrat); break;
             case 2: Menu(); break;
+            case 3: Forging(); break;
             case 4: Battle(); break;
             case 5: Registration(); break;
             case 6: LoadingScreen(); break;
