@@ -15,6 +15,7 @@ public static partial class Scenes
         switch (n)
         {
             case 0: Launch(host, onlyStrat); break;
+            case 1: Tutorial(); break;
             case 2: Menu(); break;
             case 3: Forging(); break;
             case 4: Battle(); break;
