@@ -80,6 +80,24 @@ public static partial class Scenes
         return blade;
     }
 
+    /// <summary>
+    /// The melt panel (hidden at first): the bar with its marker, whose edges give a bounce between
+    /// 71 and 671, and the fire gauge (hidden) with its fill.
+    /// </summary>
+    static GameObject MeltPanel(GameObject canvas, out GameObject meltImage, out Image firepower)
+    {
+        var panel = Obj("MeltPanel", canvas, active: false);
+        var bar = Img("meltBar", panel);
+        meltImage = new GameObject("meltImage", typeof(RectTransform));
+        meltImage.transform.parent = bar.transform;
+        ((RectTransform)meltImage.transform).offsetMax = new Vector2(-600, 0);
+        Add<Image>(meltImage);
+        var gauge = Img("FirepowerGauge", panel, active: false);
+        firepower = Img("Firepower", gauge.gameObject);
+        firepower.fillAmount = 0;
+        return panel;
+    }
+
     // ---- 3: forging ----
     static void Forging()
     {
@@ -108,15 +126,7 @@ public static partial class Scenes
 
         var canvas = Obj("Canvas");
         start.Countdown = Label("Countdown", canvas);
-        start.MeltPanel = Obj("MeltPanel", canvas, active: false);
-        var bar = Img("meltBar", start.MeltPanel);
-        start.meltImage = new GameObject("meltImage", typeof(RectTransform));
-        start.meltImage.transform.parent = bar.transform;
-        ((RectTransform)start.meltImage.transform).offsetMax = new Vector2(-600, 0);
-        Add<Image>(start.meltImage);
-        var gauge = Img("FirepowerGauge", start.MeltPanel, active: false);
-        start.Firepower = Img("Firepower", gauge.gameObject);
-        start.Firepower.fillAmount = 0;
+        start.MeltPanel = MeltPanel(canvas, out start.meltImage, out start.Firepower);
         start.Lose = Obj("Lose", canvas, active: false);
         start.LoseBut = Btn("LoseBut", start.Lose);
         start.endPanel = Obj("endPanel", canvas, active: false);

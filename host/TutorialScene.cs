@@ -32,15 +32,7 @@ public static partial class Scenes
         var promptBox = Img("promptBox", prompt);
         ui.promptText = Label("promptText", promptBox.gameObject);
         Img("exampleImage", promptBox.gameObject, active: false);
-        ui.MeltPanel = Obj("MeltPanel", canvas, active: false);
-        var bar = Img("meltBar", ui.MeltPanel);
-        ui.meltImage = new GameObject("meltImage", typeof(RectTransform));
-        ui.meltImage.transform.parent = bar.transform;
-        ((RectTransform)ui.meltImage.transform).offsetMax = new Vector2(-600, 0);
-        Add<Image>(ui.meltImage);
-        var gauge = Img("FirepowerGauge", ui.MeltPanel, active: false);
-        ui.Firepower = Img("Firepower", gauge.gameObject);
-        ui.Firepower.fillAmount = 0;
+        ui.MeltPanel = MeltPanel(canvas, out ui.meltImage, out ui.Firepower);
         ui.endPanel = Obj("endPanel", canvas, active: false);
         ui.keepOn = Btn("keepOn", ui.endPanel);
         ui.ForgingPanel = Img("ForgingPanel", canvas).gameObject;
