@@ -44,9 +44,10 @@ public class BattleTests
     [Fact]
     public void HitsTakeTheAttackAndBuildACombo()
     {
-        var host = Play.Scene(4, HintsSeen.Append(("leven", 1)).ToArray());
+        var host = Play.Host();
+        PlayerPrefs.SetInt("circle", 1);
         PlayerPrefs.SetFloat("playerAttackKnife", 20);
-        Strat.Instance.playerAttackKnife = 20;
+        host.Start(4);
         host.Wait(0.1f);
         for (int i = 0; i < 10; i++) host.Execute("click Mouster_1(Clone)");
         Assert.Contains("text \"100/300\"", host.Shown("monsterHPText"));

@@ -10,9 +10,14 @@ namespace UnityEngine.Events
     {
         readonly List<Action> listeners = new List<Action>();
         public void AddListener(Action call) { listeners.Add(call); }
+        // An exception in one listener is logged and the others still run, as in Unity.
         public void Invoke()
         {
-            foreach (var call in listeners.ToList()) call();
+            foreach (var call in listeners.ToList())
+            {
+                try { call(); }
+                catch (Exception e) { Engine.Log("error: onClick: " + e); }
+            }
         }
     }
 }
