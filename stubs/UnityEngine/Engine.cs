@@ -153,7 +153,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a message by name on a behaviour, private ones too; exceptions are logged, as Unity does.</summary>
-        public static void Send(MonoBehaviour mb, string message, params object[] args)
+        internal static void Send(MonoBehaviour mb, string message, params object[] args)
         {
             var method = FindMethod(mb.GetType(), message);
             if (method == null) return;

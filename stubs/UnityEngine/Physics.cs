@@ -50,7 +50,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject { get; internal set; }
-        public Collider collider { get; internal set; }
     }
 
     public struct Ray
@@ -62,7 +61,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public class Camera : Behaviour
@@ -124,7 +122,7 @@ namespace UnityEngine
                 if (t.HasValue && t.Value < best)
                 {
                     best = t.Value;
-                    hitInfo = new RaycastHit { collider = c, distance = t.Value };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return hitInfo.collider != null;
@@ -229,8 +227,8 @@ namespace UnityEngine
             // Solid contacts need a body that gravity moves, as in Unity.
             bool dynamic = (a.body != null && !a.body.isKinematic) || (b.body != null && !b.body.isKinematic);
             if (!dynamic) return;
-            Engine.SendToObject(a.gameObject, "OnCollisionEnter", new Collision { gameObject = b.gameObject, collider = b });
-            Engine.SendToObject(b.gameObject, "OnCollisionEnter", new Collision { gameObject = a.gameObject, collider = a });
+            Engine.SendToObject(a.gameObject, "OnCollisionEnter", new Collision { gameObject = b.gameObject });
+            Engine.SendToObject(b.gameObject, "OnCollisionEnter", new Collision { gameObject = a.gameObject });
         }
     }
 }
