@@ -110,13 +110,7 @@ public static partial class Scenes
         forgingMap.forgingStart = start;
         forgingMap.stoneLandingSpeed = 1;
         var stones = Stones<StoneDebris>(map);
-        forgingMap.Stone_1 = stones[0].transform;
-        forgingMap.Stone_2 = stones[1].transform;
-        forgingMap.Stone_3 = stones[2].transform;
-        forgingMap.Stone_4 = stones[3].transform;
-        forgingMap.Stone_5 = stones[4].transform;
-        forgingMap.Stone_6 = stones[5].transform;
-        forgingMap.Stone_7 = stones[6].transform;
+        for (int i = 0; i < 7; i++) Set(forgingMap, "Stone_" + (i + 1), stones[i].transform);
         start.forgingMap = forgingMap;
         start.bowl = Bowl<Bowl>();
         start.player = Hammer();

@@ -49,27 +49,12 @@ public static partial class Scenes
         stoneMap.Canvas_1 = guideCanvas;
         stoneMap.stoneLandingSpeed = 1;
         var stones = Stones<NoviceStoneDebris>(map);
-        stoneMap.Stone_1 = stones[0].transform;
-        stoneMap.Stone_2 = stones[1].transform;
-        stoneMap.Stone_3 = stones[2].transform;
-        stoneMap.Stone_4 = stones[3].transform;
-        stoneMap.Stone_5 = stones[4].transform;
-        stoneMap.Stone_6 = stones[5].transform;
-        stoneMap.Stone_7 = stones[6].transform;
-        ui.Stone_1 = stones[0];
-        ui.Stone_2 = stones[1];
-        ui.Stone_3 = stones[2];
-        ui.Stone_4 = stones[3];
-        ui.Stone_5 = stones[4];
-        ui.Stone_6 = stones[5];
-        ui.Stone_7 = stones[6];
-        ui.Stone_1Child = stones[0].transform.GetChild(0).gameObject;
-        ui.Stone_2Child = stones[1].transform.GetChild(0).gameObject;
-        ui.Stone_3Child = stones[2].transform.GetChild(0).gameObject;
-        ui.Stone_4Child = stones[3].transform.GetChild(0).gameObject;
-        ui.Stone_5Child = stones[4].transform.GetChild(0).gameObject;
-        ui.Stone_6Child = stones[5].transform.GetChild(0).gameObject;
-        ui.Stone_7Child = stones[6].transform.GetChild(0).gameObject;
+        for (int i = 0; i < 7; i++)
+        {
+            Set(stoneMap, "Stone_" + (i + 1), stones[i].transform);
+            Set(ui, "Stone_" + (i + 1), stones[i]);
+            Set(ui, "Stone_" + (i + 1) + "Child", stones[i].transform.GetChild(0).gameObject);
+        }
         ui.bowl = Bowl<NoviceBowl>();
         ui.player = Hammer();
         var player = Add<Player>(ui.player);
