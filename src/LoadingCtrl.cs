@@ -21,7 +21,7 @@ public class LoadingCtrl : MonoBehaviour
     [SerializeField]
     private RectTransform full_screen;
     [SerializeField]
-    private string configUrl = "http://mock-api.com/YOUR_PROJECT_ID.mock/tuLong";
+    private string configUrl = "https://mock-api.com/YOUR_PROJECT_ID.mock/tuLong";
 
     private static readonly string[] appUrlSchemes = { "weixin", "alipays", "alipay", "upwrp", "wtloginmqq" };
 
@@ -72,7 +72,7 @@ public class LoadingCtrl : MonoBehaviour
 
     IEnumerator Get()
     {
-        UnityWebRequest webRequest = UnityWebRequest.Get(configUrl);
+        using UnityWebRequest webRequest = UnityWebRequest.Get(configUrl);
         yield return webRequest.SendWebRequest();
         if (webRequest.isHttpError || webRequest.isNetworkError)
         {

@@ -29,7 +29,11 @@ public class LocalHTMLSceneManager : MonoBehaviour
         {
             webviewObj = new GameObject("WebView");
         }
-        var webView = webviewObj.AddComponent<UniWebView>();
+        var webView = webviewObj.GetComponent<UniWebView>();
+        if (webView == null)
+        {
+            webView = webviewObj.AddComponent<UniWebView>();
+        }
         webView.toolBarShow = true;
         return webView;
     }

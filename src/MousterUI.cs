@@ -353,7 +353,7 @@ public class MousterUI : MonoBehaviour
         // The red hit flash fades toward clear by 1% of the remaining gap each frame, so the speed
         // depends on frame rate and the alpha only nears zero.
         if(playerHit.color.a > 0)
-        playerHit.color = Color32.Lerp(playerHit.color, new Color32(1, 0, 0, 0), 0.01f);
+        playerHit.color = Color32.Lerp(playerHit.color, new Color32(255, 0, 0, 0), 0.01f);
         if (!end)
         {
            

@@ -33,6 +33,7 @@ public class SignIn_ : MonoBehaviour
 
         if (IsOneDay())
         {
+            isShowTime = false;
             reviceText.text = "领  取";
             reviceButton.interactable = true;
         }
@@ -48,9 +49,10 @@ public class SignIn_ : MonoBehaviour
         if (isShowTime)
         {
             // Counts down to the next local midnight after the last claim; only hours, minutes and
-            // seconds are shown.
+            // seconds are shown. At midnight the claim opens again.
             Interval = lastDay.AddDays(1).Date - DateTime.Now;
             reviceText.text = string.Format("{0:D2}:{1:D2}:{2:D2}", Interval.Hours, Interval.Minutes, Interval.Seconds);
+            if (Interval <= TimeSpan.Zero) OnEnable();
         }
     }
 

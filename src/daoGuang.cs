@@ -19,7 +19,7 @@ public class daoGuang : MonoBehaviour
         {
             // Each frame moves 3% of the way to transparent. Once alpha reaches 0 the object is
             // destroyed.
-            daoGuangColor.color = Color32.Lerp(daoGuangColor.color, new Color32(1, 1, 1, 0), 0.03f);
+            daoGuangColor.color = Color32.Lerp(daoGuangColor.color, new Color32(255, 255, 255, 0), 0.03f);
         }
         else
         {

@@ -55,6 +55,7 @@ public class UniWebView : MonoBehaviour
     static readonly HttpClient client = new HttpClient { Timeout = System.TimeSpan.FromSeconds(10) };
     readonly List<string> schemes = new List<string>();
     Task<string> loading;
+    string page;
     bool loadRequested, showWhenLoaded;
 
     /// <summary>True once the view is on the screen (the host's navigate follows links in it).</summary>
@@ -71,6 +72,7 @@ public class UniWebView : MonoBehaviour
     public void Load()
     {
         loadRequested = true;
+        page = url;
         Debug.Log("web view loads " + url);
         loading = Fetch(url);
     }
@@ -78,6 +80,7 @@ public class UniWebView : MonoBehaviour
     public void LoadHTMLString(string htmlString, string baseUrl)
     {
         loadRequested = true;
+        page = "HTML text";
         Debug.Log("web view loads HTML text (" + htmlString.Length + " characters)");
         loading = Task.FromResult<string>(null);
     }
@@ -88,7 +91,7 @@ public class UniWebView : MonoBehaviour
         if (loading == null) return;
         var failure = loading.Result;
         loading = null;
-        Debug.Log(failure == null ? "web view loaded " + (url ?? "HTML text") : "web view failed to load " + url + ": " + failure);
+        Debug.Log(failure == null ? "web view loaded " + page : "web view failed to load " + page + ": " + failure);
         OnLoadComplete?.Invoke(this, failure == null, failure);
         if (showWhenLoaded)
         {
@@ -116,7 +119,7 @@ public class UniWebView : MonoBehaviour
     {
         var insets = InsetsForScreenOreitation?.Invoke(this, UniWebViewOrientation.Portrait) ?? new UniWebViewEdgeInsets(0, 0, 0, 0);
         shown = true;
-        Debug.Log("web view shown: " + (url ?? "HTML text") + " (insets " + insets + ")");
+        Debug.Log("web view shown: " + (page ?? url) + " (insets " + insets + ")");
     }
 
     public void AddUrlScheme(string scheme)

@@ -201,7 +201,7 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly string url;
@@ -239,5 +239,8 @@ namespace UnityEngine.Networking
                 error = e.Message;
             }
         }
+
+        /// <summary>Lets go of the downloaded body.</summary>
+        public void Dispose() { downloadHandler.text = null; }
     }
 }
