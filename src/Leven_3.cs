@@ -14,12 +14,12 @@ public class Leven_3 : MonoBehaviour
     /// </summary>
     public bool isSwitch;
 
-    Button levenBut;                    //¹Ø¿¨°´¼ü
+    Button levenBut;                    //关卡按键
     /// <summary>
     /// Stays 0 until an unlocked level is assigned, and keeps its old value when a later check
     /// finds the level locked.
     /// </summary>
-    int leven ;                         //¹Ø¿¨
+    int leven ;                         //关卡
 
     private void Start()
     {
@@ -40,7 +40,7 @@ public class Leven_3 : MonoBehaviour
             SceneManager.LoadScene(4);
         });
     }
-    /* ¹Ö¹ÞÑªÁ¿ */
+    /* 怪罐血量 */
     private void monsterHp()
     {
         // Only levels 1–36 are covered. Any other value leaves mousterHP at whatever it was
@@ -189,7 +189,7 @@ public class Leven_3 : MonoBehaviour
         }
     }
 
-    /* ¹Ø¿¨°´¼ü¼°ÆäÑÕÉ«ÉèÖÃ */
+    /* 关卡按键及其颜色设置 */
     private void levenSwitch()
     {
         // Stages 1–6 map to levels 3, 9, 15, 21, 27, 33. For any other value nothing changes,
@@ -217,18 +217,18 @@ public class Leven_3 : MonoBehaviour
         }
     }
 
-    /* ¹Ø¿¨ÉèÖÃ£¬Ã¿¸ö¹Ø¿¨Îª1.25±¶ÊýÖµ */
+    /* 关卡设置，每个关卡为1.25倍数值 */
     private void levenMix(int mix)
     {
         // A level counts as unlocked when the stored progress is at least this level's number.
         if (Strat.Instance.levenMix >= mix)
         {
             leven = mix;
-            levenBut.interactable = true;               //¿É½»»¥
+            levenBut.interactable = true;               //可交互
         }
         else
         {
-            levenBut.interactable = false;              //²»¿É½»»¥
+            levenBut.interactable = false;              //不可交互
         }
     }
 

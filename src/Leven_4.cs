@@ -13,12 +13,12 @@ public class Leven_4 : MonoBehaviour
     /// </summary>
     public bool isSwitch;
 
-    Button levenBut;                    //¹Ø¿¨°´¼ü
+    Button levenBut;                    //关卡按键
     /// <summary>
     /// Starts at 0 and is written only when the checked level is unlocked. A locked result leaves
     /// the previous level here.
     /// </summary>
-    int leven ;                         //¹Ø¿¨
+    int leven ;                         //关卡
 
     private void Start()
     {
@@ -39,7 +39,7 @@ public class Leven_4 : MonoBehaviour
             SceneManager.LoadScene(4);
         });
     }
-    /* ¹Ö¹ÞÑªÁ¿ */
+    /* 怪罐血量 */
     private void monsterHp()
     {
         // Values outside 1–36 fall through without a match and keep the previous mousterHP.
@@ -187,7 +187,7 @@ public class Leven_4 : MonoBehaviour
         }
     }
 
-    /* ¹Ø¿¨°´¼ü¼°ÆäÑÕÉ«ÉèÖÃ */
+    /* 关卡按键及其颜色设置 */
     private void levenSwitch()
     {
         // Stages 1–6 map to levels 4, 10, 16, 22, 28, 34. Unlisted stage values skip the check
@@ -215,18 +215,18 @@ public class Leven_4 : MonoBehaviour
         }
     }
 
-    /* ¹Ø¿¨ÉèÖÃ£¬Ã¿¸ö¹Ø¿¨Îª1.25±¶ÊýÖµ */
+    /* 关卡设置，每个关卡为1.25倍数值 */
     private void levenMix(int mix)
     {
         // The button is enabled only when progress has reached this level or gone beyond it.
         if (Strat.Instance.levenMix >= mix)
         {
             leven = mix;
-            levenBut.interactable = true;               //¿É½»»¥
+            levenBut.interactable = true;               //可交互
         }
         else
         {
-            levenBut.interactable = false;              //²»¿É½»»¥
+            levenBut.interactable = false;              //不可交互
         }
     }
 

@@ -13,11 +13,11 @@ public class Leven_5 : MonoBehaviour
     /// </summary>
     public bool isSwitch;
 
-    Button levenBut;                    //¹Ø¿¨°´¼ü
+    Button levenBut;                    //关卡按键
     /// <summary>
     /// Holds the last unlocked level found for this slot, or 0 if none has been found yet.
     /// </summary>
-    int leven ;                         //¹Ø¿¨
+    int leven ;                         //关卡
 
     private void Start()
     {
@@ -37,7 +37,7 @@ public class Leven_5 : MonoBehaviour
             SceneManager.LoadScene(4);
         });
     }
-    /* ¹Ö¹ÞÑªÁ¿ */
+    /* 怪罐血量 */
     private void monsterHp()
     {
         // Only levels 1–36 assign HP. Anything else keeps the earlier value.
@@ -185,7 +185,7 @@ public class Leven_5 : MonoBehaviour
         }
     }
 
-    /* ¹Ø¿¨°´¼ü¼°ÆäÑÕÉ«ÉèÖÃ */
+    /* 关卡按键及其颜色设置 */
     private void levenSwitch()
     {
         // Stages 1–6 map to levels 5, 11, 17, 23, 29, 35. Other stage values leave the button
@@ -213,18 +213,18 @@ public class Leven_5 : MonoBehaviour
         }
     }
 
-    /* ¹Ø¿¨ÉèÖÃ£¬Ã¿¸ö¹Ø¿¨Îª1.25±¶ÊýÖµ */
+    /* 关卡设置，每个关卡为1.25倍数值 */
     private void levenMix(int mix)
     {
         // Unlocked once the stored progress is greater than or equal to this level.
         if (Strat.Instance.levenMix >= mix)
         {
             leven = mix;
-            levenBut.interactable = true;               //¿É½»»¥
+            levenBut.interactable = true;               //可交互
         }
         else
         {
-            levenBut.interactable = false;              //²»¿É½»»¥
+            levenBut.interactable = false;              //不可交互
         }
     }
 

@@ -13,12 +13,12 @@ public class Leven_6 : MonoBehaviour
     /// </summary>
     public bool isSwitch;
 
-    Button levenBut;                    //¹Ø¿¨°´¼ü
+    Button levenBut;                    //关卡按键
     /// <summary>
     /// Only assigned when the level is unlocked, so it can still hold an older level after progress
     /// or the stage changes.
     /// </summary>
-    int leven ;                         //¹Ø¿¨
+    int leven ;                         //关卡
 
     private void Start()
     {
@@ -37,7 +37,7 @@ public class Leven_6 : MonoBehaviour
             SceneManager.LoadScene(4);
         });
     }
-    /* ¹Ö¹ÞÑªÁ¿ */
+    /* 怪罐血量 */
     private void monsterHp()
     {
         // Levels outside 1–36 assign nothing, and mousterHP keeps its prior value.
@@ -185,7 +185,7 @@ public class Leven_6 : MonoBehaviour
         }
     }
 
-    /* ¹Ø¿¨°´¼ü¼°ÆäÑÕÉ«ÉèÖÃ */
+    /* 关卡按键及其颜色设置 */
     private void levenSwitch()
     {
         // Stages 1–6 map to levels 6, 12, 18, 24, 30, 36. Other values leave both leven and
@@ -213,18 +213,18 @@ public class Leven_6 : MonoBehaviour
         }
     }
 
-    /* ¹Ø¿¨ÉèÖÃ£¬Ã¿¸ö¹Ø¿¨Îª1.25±¶ÊýÖµ */
+    /* 关卡设置，每个关卡为1.25倍数值 */
     private void levenMix(int mix)
     {
         // Enabled only when progress is at least this level's number.
         if (Strat.Instance.levenMix >= mix)
         {
             leven = mix;
-            levenBut.interactable = true;               //¿É½»»¥
+            levenBut.interactable = true;               //可交互
         }
         else
         {
-            levenBut.interactable = false;              //²»¿É½»»¥
+            levenBut.interactable = false;              //不可交互
         }
     }
 
