@@ -15,10 +15,10 @@ public class Mouster : MonoBehaviour
     float upSpeed;
     float leftSpeed;
     float playerAttack;
-    MousterUI mousterHP;
-    int randomnum;
+    MousterUI mousterUI;
+    int attackInterval;
     float time;
-    Animator mousAnim;
+    Animator mousterAnim;
     private void Awake()
     {
 
@@ -27,11 +27,11 @@ public class Mouster : MonoBehaviour
     {
         circle = GameObject.Find("circle");
         circle.SetActive(false);
-        mousAnim = GetComponent<Animator>();
+        mousterAnim = GetComponent<Animator>();
         bulletsParent = GameObject.Find("bulletsParent");
         // The integer Random.Range excludes its max, so the attack interval is 1 or 2 seconds.
-        randomnum = Random.Range(1, 3);
-        mousterHP = GameObject.Find("Canvas").GetComponent<MousterUI>();
+        attackInterval = Random.Range(1, 3);
+        mousterUI = GameObject.Find("Canvas").GetComponent<MousterUI>();
         playerAttack = Strat.Instance.playerAttackKnife;
         // In the first battle only, the circle marks the monster and the game stays paused until
         // it is clicked.
@@ -43,13 +43,13 @@ public class Mouster : MonoBehaviour
             circle.SetActive(true);
             circle.transform.position = transform.position + new Vector3(0, 0.7f, 0);
             Time.timeScale = 0;
-            mousterHP.TextpanelUp();
+            mousterUI.TextpanelUp();
         }
     }
 
     void Update()
     {
-        if (!mousterHP.end)
+        if (!mousterUI.end)
         {
             mobilePath();
             moving();
@@ -59,18 +59,18 @@ public class Mouster : MonoBehaviour
             // to 0.
             if (Input.GetMouseButtonDown(0))
             {
-                RaycastHit hit2;
+                RaycastHit hitInfo;
                 //创建一条射线，方向为从摄影机到点击坐标
-                if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit2))
+                if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hitInfo))
                 {
-                    if (hit2.collider.tag != "Respawn")
+                    if (hitInfo.collider.tag != "Respawn")
                     {
-                        mousterHP.HitCount = 0;
+                        mousterUI.HitCount = 0;
                     }
                 }
                 else
                 {
-                    mousterHP.HitCount = 0;
+                    mousterUI.HitCount = 0;
                 }
             }
         }
@@ -83,12 +83,12 @@ public class Mouster : MonoBehaviour
         if (transform.position.y >= 2)
         {
             upSpeed = -0.6f;
-            int a = Random.Range(0, 2);
-            if (a == 0)
+            int direction = Random.Range(0, 2);
+            if (direction == 0)
             {
                 leftSpeed = 0.6f;
             }
-            if (a == 1)
+            if (direction == 1)
             {
                 leftSpeed = -0.6f;
             }
@@ -120,19 +120,19 @@ public class Mouster : MonoBehaviour
 
     private void OnMouseDown()
     {
-        if (!mousterHP.end)
+        if (!mousterUI.end)
         {
             MusicManager.Instance.Play("Att");
             GameObject hit_ = Instantiate(hit);
             Vector3 screenPos = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10f));
             hit_.transform.position = new Vector3(screenPos.x, screenPos.y, -1f);
-            mousterHP.monsterHP -= playerAttack;
-            mousterHP.HitCount++;
+            mousterUI.monsterHP -= playerAttack;
+            mousterUI.HitCount++;
             // Unpauses only if the hint pause is active.
             if (Time.timeScale == 0)
             {
                 Time.timeScale = 1;
-                mousterHP.TextpanelDown();
+                mousterUI.TextpanelDown();
                 circle.SetActive(false);
             }
         }
@@ -140,19 +140,19 @@ public class Mouster : MonoBehaviour
     void generateBullets()
     {
         time += Time.deltaTime;
-        if (time > randomnum)
+        if (time > attackInterval)
         {
             // Only the attack animation is triggered here. The fireball itself is created in
             // generateB.
-            mousAnim.SetTrigger("att");
-            randomnum = Random.Range(1, 3);
+            mousterAnim.SetTrigger("att");
+            attackInterval = Random.Range(1, 3);
             time = 0;
         }
     }
     //生成火球子弹
     void generateB()
     {
-        GameObject Bullets1 = Instantiate(bullets, bulletsParent.transform);
-        Bullets1.transform.position = transform.position;
+        GameObject bullet = Instantiate(bullets, bulletsParent.transform);
+        bullet.transform.position = transform.position;
     }
 }

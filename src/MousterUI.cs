@@ -351,7 +351,7 @@ public class MousterUI : MonoBehaviour
     private void Update()
     {
         // The red hit flash fades toward clear by 1% of the remaining gap each frame, so the speed
-        // depends on frame rate and the alpha only nears zero.
+        // depends on frame rate; Color32 drops the fraction at each step, so the alpha reaches zero.
         if(playerHit.color.a > 0)
         playerHit.color = Color32.Lerp(playerHit.color, new Color32(255, 0, 0, 0), 0.01f);
         if (!end)

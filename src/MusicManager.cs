@@ -52,11 +52,11 @@ public class MusicManager : MonoBehaviour
         }
     }
 
-    public void Play(string animName)
+    public void Play(string musicName)
     {
         AudioClip audioClip;
         // Unknown names do nothing; Play replaces whatever clip is currently playing.
-        if (audioDic.TryGetValue(animName, out audioClip))
+        if (audioDic.TryGetValue(musicName, out audioClip))
         {
             playerAudio.clip = audioClip;
             playerAudio.Play();

@@ -10,15 +10,13 @@ public class bullets : MonoBehaviour
     GameObject circle;
     public GameObject hit;
     public GameObject daoGuang;
-    MousterUI playerHit;
     Vector3 directionPos;
     Vector3 playerPos;
-    MousterUI mousterHP;
+    MousterUI mousterUI;
     void Start()
     {
-        mousterHP = GameObject.Find("Canvas").GetComponent<MousterUI>();
+        mousterUI = GameObject.Find("Canvas").GetComponent<MousterUI>();
         circle = GameObject.Find("circle");
-        playerHit = GameObject.Find("Canvas").GetComponent<MousterUI>();
         playerPos = GameObject.Find("player").transform.position;
         // The direction is fixed at spawn, so the ball keeps its line even if the player moves.
         directionPos = playerPos - transform.position;
@@ -36,16 +34,16 @@ public class bullets : MonoBehaviour
         {
             if (Strat.Instance.circle_1 == 0)
             {
-                mousterHP.textpaneltext.text = ("元素怪的攻击是可以\n抵消的点击试试把");
+                mousterUI.textpaneltext.text = ("元素怪的攻击是可以\n抵消的点击试试把");
                 Strat.Instance.circle_1++;
                 PlayerPrefs.SetInt("circle_1", 1);
-                mousterHP.circle_.SetActive(true);
-                mousterHP.circle_.transform.position = transform.position;
+                mousterUI.circle_.SetActive(true);
+                mousterUI.circle_.transform.position = transform.position;
                 Time.timeScale = 0;
-                mousterHP.TextpanelUp();
+                mousterUI.TextpanelUp();
             }
         }
-        if (!playerHit.end)
+        if (!mousterUI.end)
         {
             // Moves at 2 units per second and stops once the battle has ended.
             transform.position += (directionPos.normalized * 2) * Time.deltaTime;
@@ -53,9 +51,9 @@ public class bullets : MonoBehaviour
     }
     private void OnMouseDown()
     {
-        GameObject daoGuang_grfab = Instantiate(daoGuang);
+        GameObject daoGuangClone = Instantiate(daoGuang);
         Vector3 screenPos = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10f));
-        daoGuang_grfab.transform.position = new Vector3(screenPos.x, screenPos.y, -1f);
+        daoGuangClone.transform.position = new Vector3(screenPos.x, screenPos.y, -1f);
         MusicManager.Instance.Play("Att");
         Destroy(gameObject);
 
@@ -64,8 +62,8 @@ public class bullets : MonoBehaviour
         if (Time.timeScale == 0)
         {
             Time.timeScale = 1;
-            mousterHP.TextpanelDown();
-            mousterHP.circle_.SetActive(false);
+            mousterUI.TextpanelDown();
+            mousterUI.circle_.SetActive(false);
         }
     }
 
@@ -74,8 +72,8 @@ public class bullets : MonoBehaviour
         if (other.tag == "Player")
         {
             MusicManager.Instance.Play("Hit");
-            playerHit.playerHP -= playerHit.monsterAttack;
-            playerHit.playerHit.color = new Color(1, 0, 0, 0.25f);
+            mousterUI.playerHP -= mousterUI.monsterAttack;
+            mousterUI.playerHit.color = new Color(1, 0, 0, 0.25f);
             GameObject hit_ = Instantiate(hit);
             hit_.transform.position = transform.position;
             Destroy(gameObject);

@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class daoGuang : MonoBehaviour
 {
-    SpriteRenderer daoGuangColor;
+    SpriteRenderer daoGuangRenderer;
     // Start is called before the first frame update
     void Start()
     {
-        daoGuangColor = GetComponent<SpriteRenderer>();
+        daoGuangRenderer = GetComponent<SpriteRenderer>();
         // The integer Random.Range excludes its max, so the angle is 0 to 360.
         transform.localEulerAngles = new Vector3(0, 0, Random.Range(0, 361));
 
@@ -15,11 +15,11 @@ public class daoGuang : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (daoGuangColor.color.a > 0)
+        if (daoGuangRenderer.color.a > 0)
         {
             // Each frame moves 3% of the way to transparent. Once alpha reaches 0 the object is
             // destroyed.
-            daoGuangColor.color = Color32.Lerp(daoGuangColor.color, new Color32(255, 255, 255, 0), 0.03f);
+            daoGuangRenderer.color = Color32.Lerp(daoGuangRenderer.color, new Color32(255, 255, 255, 0), 0.03f);
         }
         else
         {
