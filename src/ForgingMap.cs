@@ -65,11 +65,11 @@ public class ForgingMap : MonoBehaviour
             return false;
         }
     }
-    void stoneTimeLanding(float Time, float landingTime, Transform Stone_1)
+    void stoneTimeLanding(float elapsedTime, float landingTime, Transform stone)
     {
-        if (Time > landingTime && isLanding(Stone_1))
+        if (elapsedTime > landingTime && isLanding(stone))
         {
-            stoneLandingProcess(Stone_1);
+            stoneLandingProcess(stone);
         }
     }
     /// <summary>

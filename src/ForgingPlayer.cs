@@ -19,7 +19,7 @@ public class ForgingPlayer : MonoBehaviour
         if (forgingStart.isCountdownStrat)
         {
             AnimatorPlay();
-            PlayerMobile();
+            PlayerMove();
         }
         else if (!forgingStart.isForgingKnife)
         {
@@ -28,7 +28,7 @@ public class ForgingPlayer : MonoBehaviour
         if (forgingStart.isForgingKnife)
         {
             AnimatorPlay();
-            PlayerMobile_1();
+            PlayerMoveAlongZ();
         }
 
 
@@ -45,7 +45,7 @@ public class ForgingPlayer : MonoBehaviour
             playerAnimator.speed = 0;
         }
     }
-    void PlayerMobile()
+    void PlayerMove()
     {
         float mouseX = Input.GetAxis("Mouse X");
         float mouseY = Input.GetAxis("Mouse Y");
@@ -58,9 +58,8 @@ public class ForgingPlayer : MonoBehaviour
     /// In the hammering phase only Z follows the mouse, so the player moves back and forth along
     /// one line.
     /// </summary>
-    void PlayerMobile_1()
+    void PlayerMoveAlongZ()
     {
-        float mouseX = Input.GetAxis("Mouse X");
         float mouseY = Input.GetAxis("Mouse Y");
         if (Input.GetMouseButton(0))
         {

@@ -9,7 +9,6 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class ForgingStart : MonoBehaviour
 {
-    int a;
     public Button homeBut;
     public Button carryOn;
     public GameObject endPanel;
@@ -71,7 +70,7 @@ public class ForgingStart : MonoBehaviour
     //融化结束
     public bool isMeltEnd;
     //融化后翻转
-    bool isInverteMelt;
+    bool isInvertedMelt;
     //进入锻造
     public bool isCountdownStrat;
     //锻造准备
@@ -87,7 +86,6 @@ public class ForgingStart : MonoBehaviour
     void Start()
     {
         //听地图上生成剑
-        a = 1;
         generateKnife_();
         //倒计时信息初始化
         countdownTime = 60;
@@ -110,27 +108,27 @@ public class ForgingStart : MonoBehaviour
             // restart. Values outside 1 to 6 unlock nothing.
             switch (Strat.Instance.Forgingknife)
             {
-                case 1://1
+                case 1:
                     Strat.Instance.knife_2 = 1;
                     PlayerPrefs.SetInt("knife_2", Strat.Instance.knife_2);
                     break;
-                case 2://2
+                case 2:
                     Strat.Instance.knife_3 = 1;
                     PlayerPrefs.SetInt("knife_3", Strat.Instance.knife_3);
                     break;
-                case 3://3
+                case 3:
                     Strat.Instance.knife_4 = 1;
                     PlayerPrefs.SetInt("knife_4", Strat.Instance.knife_4);
                     break;
-                case 4://4
+                case 4:
                     Strat.Instance.knife_5 = 1;
                     PlayerPrefs.SetInt("knife_5", Strat.Instance.knife_5);
                     break;
-                case 5://5
+                case 5:
                     Strat.Instance.knife_6 = 1;
                     PlayerPrefs.SetInt("knife_6", Strat.Instance.knife_6);
                     break;
-                case 6://6
+                case 6:
                     Strat.Instance.knife_7 = 1;
                     PlayerPrefs.SetInt("knife_7", Strat.Instance.knife_7);
                     break;
@@ -180,9 +178,9 @@ public class ForgingStart : MonoBehaviour
                 knife_1.transform.localEulerAngles = new Vector3(90, 0, 0);
 
                 //火球碎片生成
-                GameObject _1 = Instantiate(generateKnife[0], knife.transform);
-                _1.transform.localPosition = new Vector3(0, 0.59f, 18.686f);
-                _1.transform.localEulerAngles = new Vector3(270, 0, 0);
+                GameObject pourKnife_1 = Instantiate(generateKnife[0], knife.transform);
+                pourKnife_1.transform.localPosition = new Vector3(0, 0.59f, 18.686f);
+                pourKnife_1.transform.localEulerAngles = new Vector3(270, 0, 0);
                 break;
             case 2:
                 rawImage_.texture = kniftTexture[1];
@@ -190,9 +188,9 @@ public class ForgingStart : MonoBehaviour
                 knife_1.transform.localPosition = new Vector3(0, 0.561f, -25.049f);
                 knife_1.transform.localEulerAngles = new Vector3(90, 0, 0);
 
-                GameObject _2 = Instantiate(generateKnife[1], knife.transform);
-                _2.transform.localPosition = new Vector3(0, 0.59f, 18.686f);
-                _2.transform.localEulerAngles = new Vector3(270, 0, 0);
+                GameObject pourKnife_2 = Instantiate(generateKnife[1], knife.transform);
+                pourKnife_2.transform.localPosition = new Vector3(0, 0.59f, 18.686f);
+                pourKnife_2.transform.localEulerAngles = new Vector3(270, 0, 0);
                 break;
             case 3:
                 rawImage_.texture = kniftTexture[2];
@@ -200,9 +198,9 @@ public class ForgingStart : MonoBehaviour
                 knife_1.transform.localPosition = new Vector3(0, 0.561f, -25.049f);
                 knife_1.transform.localEulerAngles = new Vector3(90, 0, 0);
 
-                GameObject _3 = Instantiate(generateKnife[2], knife.transform);
-                _3.transform.localPosition = new Vector3(0, 0.59f, 18.686f);
-                _3.transform.localEulerAngles = new Vector3(270, 0, 0);
+                GameObject pourKnife_3 = Instantiate(generateKnife[2], knife.transform);
+                pourKnife_3.transform.localPosition = new Vector3(0, 0.59f, 18.686f);
+                pourKnife_3.transform.localEulerAngles = new Vector3(270, 0, 0);
                 break;
             case 4:
                 rawImage_.texture = kniftTexture[3];
@@ -210,9 +208,9 @@ public class ForgingStart : MonoBehaviour
                 knife_1.transform.localPosition = new Vector3(0, 0.561f, -25.049f);
                 knife_1.transform.localEulerAngles = new Vector3(90, 0, 0);
 
-                GameObject _4 = Instantiate(generateKnife[3], knife.transform);
-                _4.transform.localPosition = new Vector3(0, 0.59f, 18.686f);
-                _4.transform.localEulerAngles = new Vector3(270, 0, 0);
+                GameObject pourKnife_4 = Instantiate(generateKnife[3], knife.transform);
+                pourKnife_4.transform.localPosition = new Vector3(0, 0.59f, 18.686f);
+                pourKnife_4.transform.localEulerAngles = new Vector3(270, 0, 0);
                 break;
             case 5:
                 rawImage_.texture = kniftTexture[4];
@@ -220,9 +218,9 @@ public class ForgingStart : MonoBehaviour
                 knife_1.transform.localPosition = new Vector3(0, 0.561f, -25.049f);
                 knife_1.transform.localEulerAngles = new Vector3(90, 0, 0);
 
-                GameObject _5 = Instantiate(generateKnife[4], knife.transform);
-                _5.transform.localPosition = new Vector3(0, 0.59f, 18.686f);
-                _5.transform.localEulerAngles = new Vector3(270, 0, 0);
+                GameObject pourKnife_5 = Instantiate(generateKnife[4], knife.transform);
+                pourKnife_5.transform.localPosition = new Vector3(0, 0.59f, 18.686f);
+                pourKnife_5.transform.localEulerAngles = new Vector3(270, 0, 0);
                 break;
             case 6:
                 rawImage_.texture = kniftTexture[5];
@@ -230,9 +228,9 @@ public class ForgingStart : MonoBehaviour
                 knife_1.transform.localPosition = new Vector3(0, 0.561f, -25.049f);
                 knife_1.transform.localEulerAngles = new Vector3(90, 0, 0);
 
-                GameObject _6 = Instantiate(generateKnife[5], knife.transform);
-                _6.transform.localPosition = new Vector3(0, 0.59f, 18.686f);
-                _6.transform.localEulerAngles = new Vector3(270, 0, 0);
+                GameObject pourKnife_6 = Instantiate(generateKnife[5], knife.transform);
+                pourKnife_6.transform.localPosition = new Vector3(0, 0.59f, 18.686f);
+                pourKnife_6.transform.localEulerAngles = new Vector3(270, 0, 0);
                 break;
             default:
                 break;
@@ -242,7 +240,7 @@ public class ForgingStart : MonoBehaviour
     /// Snaps the camera and bowl into the melt view. The checks skip assignments that are already
     /// in place.
     /// </summary>
-    void CameraMobile()
+    void CameraMove()
     {
         if (camera_.transform.position != CameraPos)
         {
@@ -277,7 +275,7 @@ public class ForgingStart : MonoBehaviour
                     isCountdownStrat = false;
                     Countdown.gameObject.SetActive(false);
 
-                    CameraMobile();
+                    CameraMove();
                     bowl.transform.GetChild(1).gameObject.SetActive(true);
                     time = 0;
                     isMeltSphere = true;
@@ -293,7 +291,7 @@ public class ForgingStart : MonoBehaviour
                 {
                     Countdown.gameObject.SetActive(false);
 
-                    CameraMobile();
+                    CameraMove();
                     bowl.transform.GetChild(1).gameObject.SetActive(true);
                     time = 0;
                     isMeltSphere = true;
@@ -370,7 +368,7 @@ public class ForgingStart : MonoBehaviour
     void invertedMelt()
     {
         // Waits one second after the melt before switching to the pour view, and does this once.
-        if (!isInverteMelt)
+        if (!isInvertedMelt)
         {
             time += Time.deltaTime;
             if (time > 1)
@@ -378,13 +376,13 @@ public class ForgingStart : MonoBehaviour
                 bowl.transform.localPosition = bowlPos_2;
                 camera_.transform.position = CameraPos_2;
                 camera_.transform.localEulerAngles = CameraRotate_2;
-                isInverteMelt = true;
+                isInvertedMelt = true;
                 MeltPanel.SetActive(true);
                 knife.SetActive(true);
                 time = 0;
             }
         }
-        if (isInverteMelt)
+        if (isInvertedMelt)
         {
             if (Input.GetMouseButton(0))
             {

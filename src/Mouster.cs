@@ -51,7 +51,7 @@ public class Mouster : MonoBehaviour
     {
         if (!mousterUI.end)
         {
-            mobilePath();
+            movePath();
             moving();
             generateBullets();
 
@@ -76,7 +76,7 @@ public class Mouster : MonoBehaviour
         }
 
     }
-    void mobilePath()
+    void movePath()
     {
         // At the top the monster turns down and picks left or right at random. At the bottom it
         // only turns up, so its sideways drift carries over.

@@ -37,14 +37,14 @@ public class NoviceGuide : MonoBehaviour
             // canvas.
             if (isForgingButton)
             {
-                gameObject.transform.gameObject.SetActive(false);
+                gameObject.SetActive(false);
                 forgingCanvas.SetActive(true);
                 return;
             }
 
             // Sends the forging panel to the back so the store panel is drawn over it.
-            ForgingButton.gameObject.transform.parent.SetAsFirstSibling();
-            ForgingButton.gameObject.transform.parent.GetComponent<Image>().color = new Color(1, 1, 1, 0);
+            ForgingButton.transform.parent.SetAsFirstSibling();
+            ForgingButton.transform.parent.GetComponent<Image>().color = new Color(1, 1, 1, 0);
             StorePanel.GetComponent<Image>().color = new Color(1, 1, 1, 0);
             noviceText.text = "打开商店\n购买你的第一把\n武器模型吧";
 
@@ -68,7 +68,7 @@ public class NoviceGuide : MonoBehaviour
         OutButton.onClick.AddListener(() =>
         {
             noviceText.text = "点击锻造\n开始锻造\n你的第一把武器吧";
-            ForgingButton.gameObject.transform.parent.GetComponent<Image>().color = new Color(1, 1, 1, 0);
+            ForgingButton.transform.parent.GetComponent<Image>().color = new Color(1, 1, 1, 0);
             StorePanel.GetComponent<Image>().color = new Color(1, 1, 1, 0);
 
             StoreButton.interactable = false;

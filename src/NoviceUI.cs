@@ -73,7 +73,7 @@ public class NoviceUI : MonoBehaviour
     private Vector3 CameraPos_2;
     private Vector3 CameraRotate_2;
 
-    bool isInverteMelt;// 变成倒置的熔炉
+    bool isInvertedMelt;// 变成倒置的熔炉
     bool isForgingKnifePos;
     public GameObject endPanel;
 
@@ -179,33 +179,33 @@ public class NoviceUI : MonoBehaviour
     {
         Countdown.color = Color.white;
         Stone_1Child.transform.parent = Stone_1.transform;
-        Stone_1Child.transform.transform.localPosition = new Vector3(-0.136f, 0.043f, -0.0158f);
+        Stone_1Child.transform.localPosition = new Vector3(-0.136f, 0.043f, -0.0158f);
         // Child 0 must be the sphere and child 1 the impurity group, since the loop below and
         // StoneMap.sphereLanding index children by position.
         Stone_1Child.transform.SetAsFirstSibling();
 
         Stone_2Child.transform.parent = Stone_2.transform;
-        Stone_2Child.transform.transform.localPosition = new Vector3(-0.136f, 0.043f, -0.0158f);
+        Stone_2Child.transform.localPosition = new Vector3(-0.136f, 0.043f, -0.0158f);
         Stone_2Child.transform.SetAsFirstSibling();
 
         Stone_3Child.transform.parent = Stone_3.transform;
-        Stone_3Child.transform.transform.localPosition = new Vector3(-0.136f, 0.043f, -0.0158f);
+        Stone_3Child.transform.localPosition = new Vector3(-0.136f, 0.043f, -0.0158f);
         Stone_3Child.transform.SetAsFirstSibling();
 
         Stone_4Child.transform.parent = Stone_4.transform;
-        Stone_4Child.transform.transform.localPosition = new Vector3(-0.136f, 0.043f, -0.0158f);
+        Stone_4Child.transform.localPosition = new Vector3(-0.136f, 0.043f, -0.0158f);
         Stone_4Child.transform.SetAsFirstSibling();
 
         Stone_5Child.transform.parent = Stone_5.transform;
-        Stone_5Child.transform.transform.localPosition = new Vector3(-0.136f, 0.043f, -0.0158f);
+        Stone_5Child.transform.localPosition = new Vector3(-0.136f, 0.043f, -0.0158f);
         Stone_5Child.transform.SetAsFirstSibling();
 
         Stone_6Child.transform.parent = Stone_6.transform;
-        Stone_6Child.transform.transform.localPosition = new Vector3(-0.136f, 0.043f, -0.0158f);
+        Stone_6Child.transform.localPosition = new Vector3(-0.136f, 0.043f, -0.0158f);
         Stone_6Child.transform.SetAsFirstSibling();
 
         Stone_7Child.transform.parent = Stone_7.transform;
-        Stone_7Child.transform.transform.localPosition = new Vector3(-0.136f, 0.043f, -0.0158f);
+        Stone_7Child.transform.localPosition = new Vector3(-0.136f, 0.043f, -0.0158f);
         Stone_7Child.transform.SetAsFirstSibling();
 
         countdownTime = 50;
@@ -317,7 +317,7 @@ public class NoviceUI : MonoBehaviour
                     Countdown.gameObject.SetActive(false);
                     promptPanel.gameObject.SetActive(true);
                     promptPanel.interactable = true;
-                    CameraMobile();
+                    CameraMove();
                     bowl.transform.GetChild(1).gameObject.SetActive(true);
                     time = 0;
                     promptText.text = "如图最大火力值的\n时机点击屏幕\n点击屏幕继续";
@@ -332,7 +332,7 @@ public class NoviceUI : MonoBehaviour
                     Countdown.gameObject.SetActive(false);
                     promptPanel.gameObject.SetActive(true);
                     promptPanel.interactable = true;
-                    CameraMobile();
+                    CameraMove();
                     bowl.transform.GetChild(1).gameObject.SetActive(true);
                     promptText.text = "如图最大火力值的\n时机点击屏幕\n点击屏幕继续";
                     promptText.transform.parent.GetChild(1).gameObject.SetActive(true);
@@ -361,7 +361,7 @@ public class NoviceUI : MonoBehaviour
     /// <summary>
     /// 熔炼时，调整摄像机和坩埚的位置
     /// </summary>
-    void CameraMobile()
+    void CameraMove()
     {
         // Assigns only on difference, but the end state is the same fixed melting pose either way.
         if (camera_.transform.position != CameraPos)
@@ -425,7 +425,7 @@ public class NoviceUI : MonoBehaviour
     {
         // Waits one second after the melt so the change is visible before the camera cuts to the
         // casting view.
-        if (isInverteMelt == false)
+        if (isInvertedMelt == false)
         {
             time += Time.deltaTime;
             if (time > 1.0f)
@@ -437,14 +437,14 @@ public class NoviceUI : MonoBehaviour
                 promptPanel.interactable = true;
                 promptText.text = "长按屏幕铸出剑胚\n点击屏幕继续";
                 knife.SetActive(true);
-                isInverteMelt = true;
+                isInvertedMelt = true;
                 time = 0;
             }
         }
 
         // Input is ignored while the prompt panel is showing, so the click that closes it does not
         // count toward the hold.
-        if (isInverteMelt == true && promptText.transform.parent.parent.gameObject.activeInHierarchy == false)
+        if (isInvertedMelt == true && promptText.transform.parent.parent.gameObject.activeInHierarchy == false)
         { 
             if (Input.GetMouseButton(0))
             {

@@ -20,7 +20,7 @@ public class Player : MonoBehaviour
         if (noviceUI.isCountdownStrat == true)
         {
             AnimatorPlay();
-            PlayerMobile();
+            PlayerMove();
         }
         else if(noviceUI.isForgingKnife == false)
         {
@@ -29,7 +29,7 @@ public class Player : MonoBehaviour
         if (noviceUI.isForgingKnife == true)
         {
             AnimatorPlay();
-            PlayerMobile_1();
+            PlayerMoveAlongZ();
         }
     }
 
@@ -46,7 +46,7 @@ public class Player : MonoBehaviour
     /// <summary>
     /// 角色移动
     /// </summary>
-    void PlayerMobile()
+    void PlayerMove()
     {
         float mouseX = Input.GetAxis("Mouse X");
         float mouseY = Input.GetAxis("Mouse Y");
@@ -56,9 +56,8 @@ public class Player : MonoBehaviour
     /// <summary>
     /// Hammering restricts movement to the local z axis so the hammer travels only along the blade.
     /// </summary>
-    void PlayerMobile_1()
+    void PlayerMoveAlongZ()
     {
-        float mouseX = Input.GetAxis("Mouse X");
         float mouseY = Input.GetAxis("Mouse Y");
         if (Input.GetMouseButton(0))
             transform.localPosition += new Vector3(0, 0, mouseY) * Time.deltaTime * playerSpeed;

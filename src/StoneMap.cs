@@ -80,13 +80,13 @@ public class StoneMap : MonoBehaviour
     /// <summary>
     /// 到达设定的时间后，原材料开始落下，直到终点
     /// </summary>
-    /// <param name="Time">原材料创建的初始时间</param>
+    /// <param name="elapsedTime">原材料创建的初始时间</param>
     /// <param name="landingTime">原材料开始落下的时间</param>
-    void stoneTimeLanding(float Time, float landingTime, Transform Stone_1)
+    void stoneTimeLanding(float elapsedTime, float landingTime, Transform stone)
     {
-        if (Time > landingTime)
-            if (isLanding(Stone_1))
-                stoneLandingProcess(Stone_1);
+        if (elapsedTime > landingTime)
+            if (isLanding(stone))
+                stoneLandingProcess(stone);
     }
     /// <summary>
     /// 原材料创建时的初始化
