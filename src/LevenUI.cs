@@ -502,7 +502,7 @@ public class LevenUI : MonoBehaviour
 
     /// <summary>
     /// Scene 3 is loaded by build index. The forge button is only interactable after the checks in
-    /// ForgingLeftOrRigntButton or a purchase enable it.
+    /// ForgingLeftOrRightButton or a purchase enable it.
     /// </summary>
     void ForgingButton()
     {
@@ -529,7 +529,7 @@ public class LevenUI : MonoBehaviour
                 // there without navigating away and back.
                 if (ForgingtextureIndex == 0)
                 {
-                    leftOrRigntForging();
+                    leftOrRightForging();
                 }
                 break;
             case 1:
@@ -545,7 +545,7 @@ public class LevenUI : MonoBehaviour
                 PlayerPrefs.SetInt("gold", Strat.Instance.gold);
                 if (ForgingtextureIndex == 1)
                 {
-                    leftOrRigntForging();
+                    leftOrRightForging();
                 }
                 break;
             case 2:
@@ -559,7 +559,7 @@ public class LevenUI : MonoBehaviour
                 PlayerPrefs.SetInt("gold", Strat.Instance.gold);
                 if (ForgingtextureIndex == 2)
                 {
-                    leftOrRigntForging();
+                    leftOrRightForging();
                 }
                 break;
             case 3:
@@ -573,7 +573,7 @@ public class LevenUI : MonoBehaviour
                 PlayerPrefs.SetInt("gold", Strat.Instance.gold);
                 if (ForgingtextureIndex == 3)
                 {
-                    leftOrRigntForging();
+                    leftOrRightForging();
                 }
                 break;
             case 4:
@@ -587,7 +587,7 @@ public class LevenUI : MonoBehaviour
                 PlayerPrefs.SetInt("gold", Strat.Instance.gold);
                 if (ForgingtextureIndex == 4)
                 {
-                    leftOrRigntForging();
+                    leftOrRightForging();
                 }
                 break;
             case 5:
@@ -601,7 +601,7 @@ public class LevenUI : MonoBehaviour
                 PlayerPrefs.SetInt("gold", Strat.Instance.gold);
                 if (ForgingtextureIndex == 5)
                 {
-                    leftOrRigntForging();
+                    leftOrRightForging();
                 }
                 break;
             case 6:
@@ -615,7 +615,7 @@ public class LevenUI : MonoBehaviour
                 PlayerPrefs.SetInt("gold", Strat.Instance.gold);
                 if (ForgingtextureIndex == 6)
                 {
-                    leftOrRigntForging();
+                    leftOrRightForging();
                 }
                 break;
             default:
@@ -730,21 +730,20 @@ public class LevenUI : MonoBehaviour
     }
 
     /// <summary>
-    /// The parameter shadows the field of the same name, so the value passed in is what gets
-    /// compared. The loop only acts when i equals that index, which means an index outside 0 to 6
+    /// The loop only acts when i equals the index passed in, which means an index outside 0 to 6
     /// changes nothing.
     /// </summary>
-    void StoreLeftOrRightBut(int StoretextureIndex)
+    void StoreLeftOrRightBut(int storeIndex)
     {
         for (int i = 0; i <= 6; i++)
         {
-            if (i == StoretextureIndex)
+            if (i == storeIndex)
             {
                 // The button is enabled only when gold covers index times 50. For example, index 3
                 // needs at least 150 coins.
-                if (Strat.Instance.gold < StoretextureIndex*50)
+                if (Strat.Instance.gold < storeIndex*50)
                 {
-                    StoreText.text = StoretextureIndex * 50 + "\n金币不够\n不能购买";
+                    StoreText.text = storeIndex * 50 + "\n金币不够\n不能购买";
                     StoreBuyBut.interactable = false;
                 }
                 else 
@@ -773,7 +772,7 @@ public class LevenUI : MonoBehaviour
     /// Makes the current forging model the selected one, hides the status label and enables the
     /// forge button. The choice is saved so the forging scene can read it.
     /// </summary>
-    void leftOrRigntForging()
+    void leftOrRightForging()
     {
         ForgingknifeText.gameObject.SetActive(false);
         ForgingBut.interactable = true;
@@ -788,7 +787,7 @@ public class LevenUI : MonoBehaviour
     /// forged or not bought does not change Forgingknife, so the last selectable choice stays
     /// saved.
     /// </summary>
-    void ForgingLeftOrRigntButton()
+    void ForgingLeftOrRightButton()
     {
         switch (ForgingtextureIndex)
         {
@@ -803,7 +802,7 @@ public class LevenUI : MonoBehaviour
                     }
                     if(Strat.Instance.knife_1==0)
                     {
-                        leftOrRigntForging(); 
+                        leftOrRightForging(); 
                     }
                 }
                 if (Strat.Instance.Forgingknife_1 == 0)
@@ -824,7 +823,7 @@ public class LevenUI : MonoBehaviour
                     }
                     if (Strat.Instance.knife_2 == 0)
                     {
-                        leftOrRigntForging();
+                        leftOrRightForging();
                     }
                 }
                 if (Strat.Instance.Forgingknife_2 == 0)
@@ -845,7 +844,7 @@ public class LevenUI : MonoBehaviour
                     }
                     if (Strat.Instance.knife_3 == 0)
                     {
-                        leftOrRigntForging();
+                        leftOrRightForging();
                     }
                 }
                 if (Strat.Instance.Forgingknife_3 == 0)
@@ -866,7 +865,7 @@ public class LevenUI : MonoBehaviour
                     }
                     if (Strat.Instance.knife_4 == 0)
                     {
-                        leftOrRigntForging();
+                        leftOrRightForging();
                     }
                 }
                 if (Strat.Instance.Forgingknife_4 == 0)
@@ -887,7 +886,7 @@ public class LevenUI : MonoBehaviour
                     }
                     if (Strat.Instance.knife_5 == 0)
                     {
-                        leftOrRigntForging();
+                        leftOrRightForging();
                     }
                 }
                 if (Strat.Instance.Forgingknife_5 == 0)
@@ -908,7 +907,7 @@ public class LevenUI : MonoBehaviour
                     }
                     if (Strat.Instance.knife_6 == 0)
                     {
-                        leftOrRigntForging();
+                        leftOrRightForging();
                     }
                 }
                 if (Strat.Instance.Forgingknife_6 == 0)
@@ -929,7 +928,7 @@ public class LevenUI : MonoBehaviour
                     }
                     if (Strat.Instance.knife_7 == 0)
                     {
-                        leftOrRigntForging();
+                        leftOrRightForging();
                     }
                 }
                 if (Strat.Instance.Forgingknife_7 == 0)
@@ -954,7 +953,7 @@ public class LevenUI : MonoBehaviour
             return;
         }
         ForgingtextureIndex--;
-        ForgingLeftOrRigntButton();
+        ForgingLeftOrRightButton();
         ForgingknifeRaw.texture = knifeTextures[ForgingtextureIndex];
     }
 
@@ -968,7 +967,7 @@ public class LevenUI : MonoBehaviour
             return;
         }
         ForgingtextureIndex++;
-        ForgingLeftOrRigntButton();
+        ForgingLeftOrRightButton();
         ForgingknifeRaw.texture = knifeTextures[ForgingtextureIndex];
 
     }

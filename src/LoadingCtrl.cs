@@ -56,15 +56,9 @@ public class LoadingCtrl : MonoBehaviour
 
         if (orientation == UniWebViewOrientation.Portrait)
         {
-            int __left = 0;
-            int __top = 0;
-            int __bottom = 88;
-            int __right = 0;
+            int bottom = 88 * UniWebViewHelper.screenHeight / Screen.height;
 
-            __bottom = __bottom * UniWebViewHelper.screenHeight / Screen.height;
-
-            var insets = new UniWebViewEdgeInsets(__left, __top, __bottom, __right);
-            return insets;
+            return new UniWebViewEdgeInsets(0, 0, bottom, 0);
         }
         return null;
     }
@@ -82,16 +76,16 @@ public class LoadingCtrl : MonoBehaviour
         {
             Debug.Log (webRequest.downloadHandler.text);
 
-            Json_Read ss = JsonUtility.FromJson<Json_Read>(webRequest.downloadHandler.text);
-            Debug.Log("is_Show ==" + ss.is_Show);
+            Json_Read config = JsonUtility.FromJson<Json_Read>(webRequest.downloadHandler.text);
+            Debug.Log("is_Show ==" + config.is_Show);
 
-            Debug.Log("is_Rotate ==" + ss.is_Rotate);
-            Debug.Log("url1 ==" + ss.url1);
+            Debug.Log("is_Rotate ==" + config.is_Rotate);
+            Debug.Log("url1 ==" + config.url1);
 
 
-            if (ss.is_Show == 1)
+            if (config.is_Show == 1)
             {
-                web.url = ss.url1;
+                web.url = config.url1;
                 web.gameObject.SetActive(true);
 
                 web.OnLoadComplete += OnLoadFinish;
