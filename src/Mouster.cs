@@ -123,9 +123,9 @@ public class Mouster : MonoBehaviour
         if (!mousterUI.end)
         {
             MusicManager.Instance.Play("Att");
-            GameObject hit_ = Instantiate(hit);
+            GameObject hitClone = Instantiate(hit);
             Vector3 screenPos = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10f));
-            hit_.transform.position = new Vector3(screenPos.x, screenPos.y, -1f);
+            hitClone.transform.position = new Vector3(screenPos.x, screenPos.y, -1f);
             mousterUI.monsterHP -= playerAttack;
             mousterUI.HitCount++;
             // Unpauses only if the hint pause is active.

@@ -74,8 +74,8 @@ public class bullets : MonoBehaviour
             MusicManager.Instance.Play("Hit");
             mousterUI.playerHP -= mousterUI.monsterAttack;
             mousterUI.playerHit.color = new Color(1, 0, 0, 0.25f);
-            GameObject hit_ = Instantiate(hit);
-            hit_.transform.position = transform.position;
+            GameObject hitClone = Instantiate(hit);
+            hitClone.transform.position = transform.position;
             Destroy(gameObject);
         }
     }
